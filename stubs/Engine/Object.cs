@@ -96,7 +96,6 @@ namespace UnityEngine
 		{
 			if (m_Active == value) return;
 			m_Active = value;
-			Host.Report(this);
 			if (value) Host.Wake(this);
 			else foreach (MonoBehaviour b in GetComponentsInChildren<MonoBehaviour>(true)) b.StopAllCoroutines();
 		}
@@ -133,7 +132,8 @@ namespace UnityEngine
 		/// <summary>Adds a component; during play it wakes at once.</summary>
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		internal Component AddComponent(Type type)
+		/// <summary>Adds a component of that type.</summary>
+		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = this;

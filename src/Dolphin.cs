@@ -71,8 +71,7 @@ public class Dolphin : MonoBehaviour
 		}
 	}
 	void OnTriggerEnter(Collider collider) {
-		// The Coral check reads the dolphin's own tag, not the other collider's.
-		if (collider.gameObject.tag == "Obstacle" || tag == "Coral") {
+		if (collider.gameObject.tag == "Obstacle" || collider.gameObject.tag == "Coral") {
 			Destroy(collider.gameObject);
 			gameController.SharkOnHit(collider);
 		}

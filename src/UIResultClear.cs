@@ -191,7 +191,7 @@ public class UIResultClear : UIRetryMenuBase {
 		// Scores go online only once a name exists, and only when the created point is not the
 		// error value.
 		if( !string.IsNullOrEmpty( SaveData.SystemSaveData.UserName ) ) {
-			App.GameControl.SendMessage( "OnRequestCreateRankingData" );
+			App.GameControl.SendMessage( "OnRequestCreateRankingSendData" );
 			if( SaveData.SystemSaveData.CurrentRankingPoint != RankingController.ERROR_SCORE )
 			{
 				App.Ranking.sendData();

@@ -76,11 +76,11 @@ static class Program
 		foreach (GameObject go in shown.Except(s_Shown)) if (!shown.Contains(Parent(go)) || s_Shown.Contains(Parent(go))) Console.WriteLine("shown " + Scene.Path(go));
 		foreach (GameObject go in s_Shown.Except(shown)) if (!s_Shown.Contains(Parent(go)) || shown.Contains(Parent(go))) Console.WriteLine("hidden " + Scene.Path(go));
 		s_Shown = shown;
-		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
+		foreach (Component label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Concat(UnityEngine.Object.FindObjectsOfType(typeof(TextMesh))))
 		{
-			string path = Scene.Path(label.gameObject), old;
-			if (!s_Labels.TryGetValue(path, out old) || old != label.text) Console.WriteLine("label " + path + " = " + label.text);
-			s_Labels[path] = label.text;
+			string path = Scene.Path(label.gameObject), text = label is UILabel ? ((UILabel)label).text : ((TextMesh)label).text, old;
+			if (!s_Labels.TryGetValue(path, out old) || old != text) Console.WriteLine("label " + path + " = " + text);
+			s_Labels[path] = text;
 		}
 		string drawn = string.Join(" | ", Host.Drawn);
 		if (drawn != s_Drawn) Console.WriteLine("gui " + drawn);

@@ -26,7 +26,10 @@ public static class Scene
 		sky.AddComponent<MeshRenderer>();
 		GameObject wave = Go("Wave");
 		wave.AddComponent<MeshRenderer>();
-		Box(Go("Ground", null, "Ground"), new Vector3(0, -1.3f, 0), new Vector3(20, 1.2f, 2));
+		// The diver is held 0.6 above the ground's origin, just clear of its top.
+		GameObject ground = Go("Ground", null, "Ground");
+		ground.transform.position = new Vector3(0, -1.3f, 0);
+		Box(ground, Vector3.zero, new Vector3(20, 1.1f, 2));
 
 		// Application, sound and UI.
 		Go("ApplicationManager").AddComponent<ApplicationManager>();

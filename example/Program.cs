@@ -73,8 +73,8 @@ static class Program
 	static void Show()
 	{
 		HashSet<GameObject> shown = new HashSet<GameObject>(Host.Objects.Where(g => g.activeInHierarchy && g.GetComponent<MonoBehaviour>() is MonoBehaviour b && b.GetType().Name.StartsWith("UI")));
-		foreach (GameObject go in shown.Except(s_Shown)) if (!shown.Contains(Parent(go)) || s_Shown.Contains(Parent(go))) Console.WriteLine("shown " + Scene.Path(go));
-		foreach (GameObject go in s_Shown.Except(shown)) if (!s_Shown.Contains(Parent(go)) || shown.Contains(Parent(go))) Console.WriteLine("hidden " + Scene.Path(go));
+		Changed("shown ", shown.Except(s_Shown).ToList());
+		Changed("hidden ", s_Shown.Except(shown).ToList());
 		s_Shown = shown;
 		foreach (Component label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Concat(UnityEngine.Object.FindObjectsOfType(typeof(TextMesh))))
 		{
@@ -87,5 +87,14 @@ static class Program
 		s_Drawn = drawn;
 	}
 
-	static GameObject Parent(GameObject go) { return go.transform.parent == null ? null : go.transform.parent.gameObject; }
+	// Prints each changed object whose parents did not change with it.
+	static void Changed(string what, List<GameObject> changed)
+	{
+		foreach (GameObject go in changed)
+		{
+			Transform p = go.transform.parent;
+			while ((object)p != null && !changed.Contains(p.gameObject)) p = p.parent;
+			if ((object)p == null) Console.WriteLine(what + Scene.Path(go));
+		}
+	}
 }

@@ -277,6 +277,6 @@ public static class Scene
 	public static string Path(GameObject go)
 	{
 		Transform p = go.transform.parent;
-		return p == null ? go.name : Path(p.gameObject) + "/" + go.name;
+		return (object)p == null ? go.name : Path(p.gameObject) + "/" + go.name;
 	}
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return Host.FrameTime; } }
 		/// <summary>The smoothed frame length.</summary>
 		public static float smoothDeltaTime { get { return Host.FrameTime; } }
-		/// <summary>Seconds since play began.</summary>
-		public static float time { get { return (float)Host.s_Time; } }
 	}
 
 	/// <summary>Keys the game reads.</summary>

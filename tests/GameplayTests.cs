@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>Play of a run, from the menu to the result.</summary>
 public class GameplayTests
@@ -11,7 +12,6 @@ public class GameplayTests
 	static GameController C { get { return TestGame.Controller; } }
 	static Player P { get { return TestGame.Find<Player>(); } }
 	static int Count(string line) { return Host.Lines.Count(l => l == line); }
-	static bool Shown(string path) { return Scene.Find(path) != null; }
 
 	// A copy of the spawner's prefab at that place (a spawn at a known time).
 	static T Spawn<T>(string prefab, Vector3 at) where T : Component

@@ -8,6 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>Jobs 9 to 14 and the rules they rest on.</summary>
 public class ResultMenuTests
@@ -30,8 +31,6 @@ public class ResultMenuTests
 	}
 
 	static void Type(string name) { Scene.Find("Panel RegisterRanking/Input Name/Label").GetComponent<UILabel>().text = name; }
-
-	static bool Shown(string path) { return Scene.Find(path) != null; }
 
 	static bool Has(string start) { return Host.Lines.Any(l => l.StartsWith(start)); }
 

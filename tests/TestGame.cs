@@ -47,6 +47,9 @@ public static class TestGame
 	/// <summary>The game controller.</summary>
 	public static GameController Controller { get { return Find<GameController>(); } }
 
+	/// <summary>Whether an active object stands at that path.</summary>
+	public static bool Shown(string path) { return Scene.Find(path) != null; }
+
 	/// <summary>The text of the label at that path.</summary>
 	public static string Label(string path) { return Scene.Find(path).GetComponent<UILabel>().text; }
 }

@@ -11,8 +11,8 @@ public static class Property
 	public static bool enBinary				= false;									// 英語用バイナリ
 	public static string enIdentifier		= "jp.example.endokiswim";					// 英語用バンドルID
 	
-	public static string DEVELOPMENT_API_URL = "http://stg.api.example/"; 				// 開発用API
-	public static string PRODUCTION_API_URL  = "http://api.example/";      				// 本番用API
+	public static string DEVELOPMENT_API_URL = "https://stg.api.example/"; 				// 開発用API
+	public static string PRODUCTION_API_URL  = "https://api.example/";     				// 本番用API
 	
 	public static string SAVE_VERSION		= "10011";									// セーブバージョン
 	

@@ -84,6 +84,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.Equal("9999_", Property.SaveVersion());
 		Property.init();
 		Assert.Equal(Property.PRODUCTION_API_URL, Property.ApiUrl);
+		Assert.StartsWith("https://", Property.ApiUrl);
 		Assert.Equal("", SaveData.SystemSaveData.UserName);
 		Assert.False(SaveData.SystemSaveData.RegisterFlag);
 		SaveData.SystemSaveData.UserName = "Diver1";
@@ -104,6 +105,7 @@ public class SettingsInventoryTests : IDisposable
 		Property.ApiUrl = Property.DEVELOPMENT_API_URL;
 		Property.init();
 		Assert.Equal(Property.DEVELOPMENT_API_URL, Property.ApiUrl);
+		Assert.StartsWith("https://", Property.ApiUrl);
 	}
 
 	/// <summary>Job 19: listed items equipped (unknown warned), model attached, a click equips, slots swap.</summary>

@@ -401,8 +401,8 @@ public class GameController : GameControllerBase
 		while (t < 1f)
 		{
 			shark.transform.position = Vector3.Lerp(from, to, t);
-			t += Time.deltaTime;
-			if (!paused) yield return null;
+			if (!paused) t += Time.deltaTime;
+			yield return null;
 		}
 		shark.paused = true;
 		shark.transform.position = Vector3.Lerp(from, to, 1f);

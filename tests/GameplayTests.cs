@@ -186,6 +186,15 @@ public class GameplayTests
 		Assert.False(warning.enabled);
 		Host.Run(0.2f);
 		Assert.Equal(y, TestGame.Find<SharkFriend>().transform.position.y);
+		// A pause while the shark comes back holds it where it is.
+		Shark shark = TestGame.Find<Shark>();
+		for (int i = 0; i < 600 && !(shark.transform.position.x < -1 && shark.transform.position.z == 0); i++) Host.Step();
+		TestGame.Click("Panel Game/Button Pause");
+		Vector3 held = shark.transform.position;
+		Host.Run(1.5f);
+		Assert.Equal(held, shark.transform.position);
+		Assert.True(held.x < -2);
+		TestGame.Click("Panel Pause/Button Resume");
 		for (int i = 0; i < 600 && !Shown("Result(Clone)"); i++) Host.Step();
 		Assert.Null(P);
 		Assert.Null(TestGame.Find<SharkFriend>());

@@ -203,6 +203,7 @@ public class Shark : MonoBehaviour
 		}
 
 		eat.SetActive (false);
+		eat.transform.position = basePosition;
 		yield return StartCoroutine (Utility.WaitForSecondsWithPause (0.75f));
 
 		// 입을 닫자.

@@ -81,11 +81,12 @@ public static class Scene
 		Host.Set(bgFish.AddComponent<BGFish>(), "mesh", Go("Mesh", bgFish.transform));
 		Host.Set(background, "fishPrefab", Host.Prefab(bgFish.AddComponent<BackgroundObject>()));
 		GameObject wallSet = Go("WallSet");
+		WallSet walls = wallSet.AddComponent<WallSet>();
 		foreach (string w in new[] { "topWall", "bottomWall" })
 		{
 			GameObject wall = Go(w, wallSet.transform);
 			Host.Set(wall.AddComponent<Wall>(), "Coral", Go("Coral", wall.transform));
-			Host.Set(wallSet.AddComponent<WallSet>(), w, wall.GetComponent<Wall>());
+			Host.Set(walls, w, wall.GetComponent<Wall>());
 		}
 		Host.Set(Go("TrailManager").AddComponent<TrailManager>(), "wallPrefab", Host.Prefab(wallSet));
 		Go("DrawFPS").AddComponent<DrawFPS>();

@@ -24,7 +24,9 @@ public class WallSet : MonoBehaviour
 
 	public void SetWidth (float width)
 	{
-		// The bottom wall sits half the width below centre, and its coral is rolled again.
+		// The walls sit half the width above and below centre, and their coral is rolled again.
+		topWall.gameObject.transform.localPosition = new Vector3 (0, width / 2, 0);
+		topWall.RandomCoral ();
 		bottomWall.gameObject.transform.localPosition = new Vector3 (0, -width / 2, 0);
 		bottomWall.RandomCoral ();
 	

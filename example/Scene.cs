@@ -152,7 +152,8 @@ public static class Scene
 		Button("Button SNS", result, null, Go("Panel Background", result.transform).transform);
 		Transform star = Go("Panel Star", result.transform).transform;
 		foreach (string b in new[] { "Button StageSelect Icon", "Button Retry Icon", "Button Next Icon" }) Button(b, result, null, star);
-		foreach (string s in new[] { "Left", "Center", "Right" }) Go(s + " Sprite (icon_nostar)", star).AddComponent<UISprite>();
+		foreach (string s in new[] { "Left", "Center", "Right" })
+			foreach (string icon in new[] { "nostar", "star" }) Go(s + " Sprite (icon_" + icon + ")", star).AddComponent<UISprite>();
 		Transform rank = Go("Panel Rank", result.transform).transform;
 		Go("Label Rank", rank).AddComponent<UILabel>();
 		foreach (string b in new[] { "Button Title", "Button Retry", "Button Line" }) Button(b, result, null, rank);

@@ -88,6 +88,9 @@ public class UIResultClear : UIRetryMenuBase {
 				m_BlankStarSprite[0] = GetSprite( trans, "Left Sprite (icon_nostar)" );
 				m_BlankStarSprite[1] = GetSprite( trans, "Center Sprite (icon_nostar)" );
 				m_BlankStarSprite[2] = GetSprite( trans, "Right Sprite (icon_nostar)" );
+				m_StarSprite[0] = GetSprite( trans, "Left Sprite (icon_star)" );
+				m_StarSprite[1] = GetSprite( trans, "Center Sprite (icon_star)" );
+				m_StarSprite[2] = GetSprite( trans, "Right Sprite (icon_star)" );
 			}
 		}
 
@@ -186,6 +189,12 @@ public class UIResultClear : UIRetryMenuBase {
 		// Integer rank shows the star panel; the string overload shows the rank panel instead.
 		NGUITools.SetActive( m_PanelRank, false );
 		NGUITools.SetActive( m_PanelStar, true );
+		// One star shown for each point of rank.
+		for( int i=0; i<MAX_STAR_NUM; i++ ) {
+			if( m_StarSprite[i] != null ) {
+				NGUITools.SetActive( m_StarSprite[i].gameObject, i < rank );
+			}
+		}
 
 		m_ScoreLabel.text = score;
 		// Scores go online only once a name exists, and only when the created point is not the

@@ -81,11 +81,12 @@ public class Player : MonoBehaviour
 			{
 				sweatAnimation.Play();
 			}
+			StartCoroutine("BubbleGenerator");
 		}
 
 		prevPaused = gameController.paused;
 
-		// Bubble generation is stopped for good on pause or game over; nothing restarts it.
+		// Bubble generation stops on pause or game over; resume starts it again.
 		if (gameOver || gameController.paused)
 		{
 			StopCoroutine("BubbleGenerator");

@@ -103,6 +103,7 @@ public static class Scene
 		GameObject tutorial = Go("Sprite Tutorial", game.transform);
 		Host.Set(game.GetComponent<UIGame>(), "m_TutorialSprite", tutorial.AddComponent<UISprite>());
 		Host.Set(tutorial.AddComponent<TweenController>(), "tween", tutorial.AddComponent<TweenScale>());
+		tutorial.SetActive(false);
 		Button("Button Pause", game, "OnPushPause");
 
 		Button("Button Resume", Panel("Panel Pause", root, ui, "m_PauseMenu", typeof(UIPauseMenu)), "OnPushResume");

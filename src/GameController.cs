@@ -283,8 +283,9 @@ public class GameController : GameControllerBase
 		objectSpawner.StartSpawner();
 		App.Sound.PlayBGM("InGame");
 		
-		// Started by name so StopAllCoroutines in the fade-start handlers can end it.
-		StartCoroutine("Tutorial");
+		// Only until it has been seen once; started by name so StopAllCoroutines in the fade-start
+		// handlers can end it.
+		if (GetTutorialStatus()) StartCoroutine("Tutorial");
 	}
 	
 	//----------------------------------------------------------

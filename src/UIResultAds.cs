@@ -81,6 +81,7 @@ public class UIResultAds : MonoBehaviour {
         if (tex != null) {
             /// 8x8は取得に失敗した時のダミー画像（1x1だとサイズ変更が有効になるので変な溝ができてしまうので。)
             if (tex.width == 8 && tex.height == 8) {
+                www.Dispose();
                 yield break;
             }
 

@@ -154,6 +154,12 @@ public class GameplayTests
 		Shark shark = TestGame.Find<Shark>();
 		Dolphin dolphin = Spawn<Dolphin>("dolphinPrefab", Vector3.zero);
 		Host.Step();
+		// A coral the dolphin meets is cleared away.
+		GameObject coral = new GameObject("Reef") { tag = "Coral" };
+		coral.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 1);
+		coral.transform.position = dolphin.transform.position;
+		Host.Step();
+		Assert.True(coral == null);
 		dolphin.transform.position = P.transform.position;
 		float d = C.distance;
 		Host.Step();

@@ -138,11 +138,11 @@ public class ColorChanger : MonoBehaviour
 		// Each blend lasts about one second of real frame time and does not stop for pause.
 		while (t < 1f)
 		{
-			skyObject.renderer.material.color = ColorLeap(fromSkyColor, toSkyColor, t);
-			light.color = ColorLeap(fromLightColor, toLightColor, t);
-			RenderSettings.fogColor = ColorLeap(fromFogColor, toFogColor, t);
-			farCamera.backgroundColor = ColorLeap(fromBackgroundColor, toBackgroundColor, t);
-			wave.renderer.material.color = ColorLeap(fromBackgroundColor, toBackgroundColor, t);
+			skyObject.renderer.material.color = ColorLerp(fromSkyColor, toSkyColor, t);
+			light.color = ColorLerp(fromLightColor, toLightColor, t);
+			RenderSettings.fogColor = ColorLerp(fromFogColor, toFogColor, t);
+			farCamera.backgroundColor = ColorLerp(fromBackgroundColor, toBackgroundColor, t);
+			wave.renderer.material.color = ColorLerp(fromBackgroundColor, toBackgroundColor, t);
 			
 			yield return null;
 			
@@ -157,7 +157,7 @@ public class ColorChanger : MonoBehaviour
 		wave.renderer.material.color = toBackgroundColor;
 	}
 	
-	private Color ColorLeap(Color from, Color to, float t)
+	private Color ColorLerp(Color from, Color to, float t)
 	{
 		float r = from.r + (to.r - from.r) * t;
 		float g = from.g + (to.g - from.g) * t;

@@ -490,7 +490,7 @@ public class GameController : GameControllerBase
 		shark.OnPlayerHitObstacle();
 	}
 	
-	public void PlayerCatghtDolphin()
+	public void PlayerCaughtDolphin()
 	{
 		App.Sound.PlaySE("Dolphin");
 		shark.OnPlayerCaughtDolphin();

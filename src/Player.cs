@@ -334,7 +334,7 @@ public class Player : MonoBehaviour
 			dolphin = (Dolphin)FindObjectOfType(typeof(Dolphin));
 			dolphin.paused = true;
 			dolphin.SetColliders(false);
-			gameController.PlayerCatghtDolphin();
+			gameController.PlayerCaughtDolphin();
 		}
 		else if (str == "SeaCurrent")
 		{

@@ -157,11 +157,11 @@ public class ObjectSpawner : MonoBehaviour
 			if (player.dolphinCaught)
 			{
 				// The gap is 15 times scroll speed, e.g. 1.5 gives a current every 22.5 distance.
-				next = player.originalScrollSpeed * 10f * 1.5f;
+				next = player.originalScrollSpeed * 10f * Utility.oneMeter;
 			}
 			else
 			{
-				next = gameController.scrollSpeed * 10f * 1.5f;
+				next = gameController.scrollSpeed * 10f * Utility.oneMeter;
 			}
 
 			yield return StartCoroutine(Utility.WaitForDistance(next, delegate(float diff){ }));

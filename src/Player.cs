@@ -243,7 +243,7 @@ public class Player : MonoBehaviour
 		transform.position = pos;
 
 		// Distance grows at 1.5 times (speed plus forward push), e.g. 1.5 per second at rest.
-		distance += (speed + cFrontForce) * 1.5f * Time.deltaTime;
+		distance += (speed + cFrontForce) * Utility.oneMeter * Time.deltaTime;
 		uiGame.SetDistance(distance);
 		gameController.SetDistance(distance);
 

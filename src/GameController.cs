@@ -169,10 +169,9 @@ public class GameController : GameControllerBase
 	/// </summary>
 	protected override void OnRequestCreateMyHighScore()
 	{
-		int encordData = OnRequestEncordRankingSendData();
 		// Round-trips the stored best through the ranking encode and decode so the shown high
 		// score uses the same rounding as the ranking data.
-		App.GameControl.RankingHighScore = OnRequestDecordRankingRecieveData(encordData);
+		App.GameControl.RankingHighScore = OnRequestDecordRankingRecieveData(OnRequestEncordRankingSendData());
 	}
 	
 	/// <summary>
@@ -183,8 +182,7 @@ public class GameController : GameControllerBase
 	{
 		// The stored best distance is scaled by 10 and floored so one decimal place survives as an
 		// int, e.g. 123.47 m becomes 1234.
-		float buff = PlayerPrefs.GetFloat("HighScore", 0) * 10f;
-		return Mathf.FloorToInt(buff);
+		return Mathf.FloorToInt(PlayerPrefs.GetFloat("HighScore", 0) * 10f);
 	}
 	
 	/// <summary>
@@ -198,9 +196,7 @@ public class GameController : GameControllerBase
 	protected override string OnRequestDecordRankingRecieveData(int score)
 	{
 		// Reverses the encode scaling: 1234 becomes 123.4, shown as "123.4 m".
-		float normal = score / 10f;
-		string buff = normal.ToString("0.0") + " m";
-		return buff;
+		return (score / 10f).ToString("0.0") + " m";
 	}
 	
 	/// <summary>

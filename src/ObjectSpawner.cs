@@ -277,7 +277,7 @@ public class ObjectSpawner : MonoBehaviour
 		while (true)
 		{
 			// Spawns one dolphin for every 75 distance, counted from 25.
-			var dolphin = (Dolphin)Instantiate(dolphinPrefab);
+			Instantiate(dolphinPrefab);
 
 			while (gameController.distance - distance < 75f)
 			{

@@ -48,7 +48,7 @@ public class UIResultClear : UIRetryMenuBase {
 		{
 			Transform trans = t.FindChild( "Panel Rank" );
 			if( trans != null ) {
-				m_PanelRank = trans.gameObject.gameObject;
+				m_PanelRank = trans.gameObject;
 				if( m_PanelRank != null ) {
 					Transform label_trans = m_PanelRank.transform.FindChild( "Label Rank" );
 					if( label_trans != null ) {
@@ -111,8 +111,8 @@ public class UIResultClear : UIRetryMenuBase {
 	/// </summary>
 	void OnGUI() {
 		if( Property.release == false ) {
-			float ratio_w = ( (float)Screen.width / (float)(800.0f) );
-			float ratio_h = ( (float)Screen.height / (float)(480.0f) );
+			float ratio_w = Screen.width / 800.0f;
+			float ratio_h = Screen.height / 480.0f;
 			if( GUI.Button( new Rect(0 * ratio_w, 0, 48 * ratio_w, 48 * ratio_h), "-" ) ) {
 				m_DebugHonor--;
 				if( m_DebugHonor < 0 ) {

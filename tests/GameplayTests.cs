@@ -1,4 +1,4 @@
-// Jobs 1-8, 15, 16: a run, its hazards, its end, pause and scenery, through the example's scene.
+// A run, its hazards, its end, pause and scenery, through the example's scene.
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -54,7 +54,7 @@ public class GameplayTests
 		Assert.Equal(c, Scene.Find("Wave").renderer.material.color);
 	}
 
-	/// <summary>Job 1: start fades out, diver and shark appear, fades in, music, tutorial blink, spawners.</summary>
+	/// <summary>start fades out, diver and shark appear, fades in, music, tutorial blink, spawners.</summary>
 	[Fact]
 	public void StartRunFromTheMenu()
 	{
@@ -81,7 +81,7 @@ public class GameplayTests
 		Assert.False(Shown("Sprite Tutorial"));
 	}
 
-	/// <summary>Job 2: distance grows 1.5 m/s at rest; taps lift the diver, no taps let it sink to the floor.</summary>
+	/// <summary>distance grows 1.5 m/s at rest; taps lift the diver, no taps let it sink to the floor.</summary>
 	[Fact]
 	public void Swim()
 	{
@@ -101,7 +101,7 @@ public class GameplayTests
 		Assert.Equal(5, Count("sound Swim"));
 	}
 
-	/// <summary>Job 3: a fish scrolls in; hitting it sounds, spawns a timed effect, knocks back and blinks; the shark destroys one.</summary>
+	/// <summary>a fish scrolls in; hitting it sounds, spawns a timed effect, knocks back and blinks; the shark destroys one.</summary>
 	[Fact]
 	public void Obstacles()
 	{
@@ -131,7 +131,7 @@ public class GameplayTests
 		Assert.Equal(1, Count("sound Hit1"));
 	}
 
-	/// <summary>Job 4: the first current reaches the diver: "Roll", scroll speed +0.16, pushed forward.</summary>
+	/// <summary>the first current reaches the diver: "Roll", scroll speed +0.16, pushed forward.</summary>
 	[Fact]
 	public void SeaCurrentPushesTheDiver()
 	{
@@ -145,7 +145,7 @@ public class GameplayTests
 		Assert.True(P.transform.position.x > x + 0.05f);
 	}
 
-	/// <summary>Job 5: a dolphin ride adds 25.5 m over 2 s, the shark falls back, the dolphin leaves right.</summary>
+	/// <summary>a dolphin ride adds 25.5 m over 2 s, the shark falls back, the dolphin leaves right.</summary>
 	[Fact]
 	public void DolphinRide()
 	{
@@ -176,7 +176,7 @@ public class GameplayTests
 		Assert.True(dolphin == null);
 	}
 
-	/// <summary>Job 6: three warnings at the diver's height, a second shark crosses and catches it; the shark eats; result.</summary>
+	/// <summary>three warnings at the diver's height, a second shark crosses and catches it; the shark eats; result.</summary>
 	[Fact]
 	public void SharkFriendAttack()
 	{
@@ -209,7 +209,7 @@ public class GameplayTests
 		Assert.Equal(1, Count("sound Jingle"));
 	}
 
-	/// <summary>Job 7: caught past 100 m: "Belch", after 4 s "Jingle" and the result; best saved, seen by a new run; review asked.</summary>
+	/// <summary>caught past 100 m: "Belch", after 4 s "Jingle" and the result; best saved, seen by a new run; review asked.</summary>
 	[Fact]
 	public void CaughtShowsResultAndSavesBest()
 	{
@@ -258,7 +258,7 @@ public class GameplayTests
 		Assert.Equal(new[] { Message.Game_msg.RANK_0, Message.Game_msg.RANK_1, Message.Game_msg.RANK_3, Message.Game_msg.RANK_29 }.Select(App.UI.GetGameMessage), titles);
 	}
 
-	/// <summary>Job 8: pause opens the menu and freezes distance, spawning and movers; resume goes on from there.</summary>
+	/// <summary>pause opens the menu and freezes distance, spawning and movers; resume goes on from there.</summary>
 	[Fact]
 	public void PauseFreezesPlay()
 	{
@@ -320,7 +320,7 @@ public class GameplayTests
 		Assert.True(Shown("Result(Clone)"));
 	}
 
-	/// <summary>Job 15: each 50 m blends day, evening, night, day again; a new run starts at day.</summary>
+	/// <summary>each 50 m blends day, evening, night, day again; a new run starts at day.</summary>
 	[Fact]
 	public void TimeOfDay()
 	{
@@ -344,7 +344,7 @@ public class GameplayTests
 		Tint(day);
 	}
 
-	/// <summary>Job 16: coral and fish scroll off and go, 64 wall pieces, bubbles, fog and light only while rendering, FPS box.</summary>
+	/// <summary>coral and fish scroll off and go, 64 wall pieces, bubbles, fog and light only while rendering, FPS box.</summary>
 	[Fact]
 	public void Scenery()
 	{

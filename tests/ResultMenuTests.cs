@@ -1,4 +1,4 @@
-// Issue 5: the result screen's retry, title, ranking, privacy policy, share and recommended-app jobs.
+// The result screen's retry, title, ranking, privacy policy, share and recommended apps.
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -10,7 +10,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-/// <summary>Jobs 9 to 14 and the rules they rest on.</summary>
+/// <summary>The result and menu screens, and the rules they rest on.</summary>
 public class ResultMenuTests
 {
 	const string LinePackage = "jp.naver.line.android";
@@ -83,9 +83,9 @@ public class ResultMenuTests
 		return prefix;
 	}
 
-	/// <summary>Job 9: retry clears the run and starts afresh at 0 m; title clears it and shows the menu.</summary>
+	/// <summary>retry clears the run and starts afresh at 0 m; title clears it and shows the menu.</summary>
 	[Fact]
-	public void Job9_RetryAndTitle()
+	public void RetryAndTitle()
 	{
 		TestGame.New();
 		SaveData.SystemSaveData.RegisterFlag = true;
@@ -110,9 +110,9 @@ public class ResultMenuTests
 		Assert.Null(TestGame.Find<UIResultClear>());
 	}
 
-	/// <summary>Job 10: first leave asks for a name; a bad one alerts, a good one is saved and sent, later results send at once.</summary>
+	/// <summary>first leave asks for a name; a bad one alerts, a good one is saved and sent, later results send at once.</summary>
 	[Fact]
-	public void Job10_RankingNameEntry()
+	public void RankingNameEntry()
 	{
 		string prefs = System.IO.Path.GetTempFileName();
 		TestGame.New(prefs);
@@ -138,9 +138,9 @@ public class ResultMenuTests
 		Assert.False(Shown("Panel RegisterRanking"));
 	}
 
-	/// <summary>Job 11: a best of 123.47 m is sent as 1234 and shown back as "123.4 m".</summary>
+	/// <summary>a best of 123.47 m is sent as 1234 and shown back as "123.4 m".</summary>
 	[Fact]
-	public void Job11_RankingScore()
+	public void RankingScore()
 	{
 		TestGame.New();
 		PlayerPrefs.SetFloat("HighScore", 123.47f);
@@ -150,9 +150,9 @@ public class ResultMenuTests
 		Assert.Contains("ranking highscore 123.4 m", Host.Lines);
 	}
 
-	/// <summary>Job 12: offline shows the network error; online opens the policy, whose close restores the header web view.</summary>
+	/// <summary>offline shows the network error; online opens the policy, whose close restores the header web view.</summary>
 	[Fact]
-	public void Job12_PrivacyPolicy()
+	public void PrivacyPolicy()
 	{
 		TestGame.New();
 		Native.NetworkConnected = false;
@@ -173,9 +173,9 @@ public class ResultMenuTests
 		Assert.True(Shown("Panel RegisterRanking"));
 	}
 
-	/// <summary>Job 13: the menu shares the common texts, the result its distance and rank, on all four services.</summary>
+	/// <summary>the menu shares the common texts, the result its distance and rank, on all four services.</summary>
 	[Fact]
-	public void Job13_Share()
+	public void Share()
 	{
 		TestGame.New();
 		Native.InstalledPackages.Add(LinePackage);
@@ -199,9 +199,9 @@ public class ResultMenuTests
 		Assert.InRange(signIn, 0, Host.Lines.IndexOf("native postGooglePlus " + text + Url));
 	}
 
-	/// <summary>Job 14: one button per ad with its title, a click opens and tracks it; with the server down the panel hides.</summary>
+	/// <summary>one button per ad with its title, a click opens and tracks it; with the server down the panel hides.</summary>
 	[Fact]
-	public void Job14_RecommendedApps()
+	public void RecommendedApps()
 	{
 		string prefix;
 		using (HttpListener listener = new HttpListener())

@@ -1,4 +1,4 @@
-// Tests of debug builds, settings and saves, and the inventory components (jobs 17-19).
+// Tests of debug builds, settings and saves, and the inventory components.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 17, 18 and 19.</summary>
+/// <summary>Debug builds, settings and saves, and the inventory components.</summary>
 public class SettingsInventoryTests : IDisposable
 {
 	const InvBaseItem.Slot Weapon = InvBaseItem.Slot.Weapon;
@@ -38,7 +38,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.Equal(Enumerable.Range(3, 5), items.Select(m => m.itemLevel).Distinct().OrderBy(l => l));
 	}
 
-	/// <summary>Job 17: a development build logs, and the result's -/+ buttons cycle the rank text both ways.</summary>
+	/// <summary>a development build logs, and the result's -/+ buttons cycle the rank text both ways.</summary>
 	[Fact]
 	public void DebugBuildLogsAndCyclesRank()
 	{
@@ -57,7 +57,7 @@ public class SettingsInventoryTests : IDisposable
 		}
 	}
 
-	/// <summary>Job 17: a release build draws no buttons; release or a non-debug engine build logs nothing.</summary>
+	/// <summary>a release build draws no buttons; release or a non-debug engine build logs nothing.</summary>
 	[Fact]
 	public void ReleaseOrNonDebugBuildStaysSilent()
 	{
@@ -75,7 +75,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.Empty(Host.Lines);
 	}
 
-	/// <summary>Job 18: release settings; a saved name is kept under the versioned key and read back by a fresh load.</summary>
+	/// <summary>release settings; a saved name is kept under the versioned key and read back by a fresh load.</summary>
 	[Fact]
 	public void ReleaseSettingsAndVersionedSave()
 	{
@@ -97,7 +97,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.Equal(1, PlayerPrefs.GetInt("9999_RegisterFlag"));
 	}
 
-	/// <summary>Job 18: a development build keeps the development API.</summary>
+	/// <summary>a development build keeps the development API.</summary>
 	[Fact]
 	public void DevelopmentKeepsDevelopmentApi()
 	{
@@ -108,7 +108,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.StartsWith("https://", Property.ApiUrl);
 	}
 
-	/// <summary>Job 19: listed items equipped (unknown warned), model attached, a click equips, slots swap.</summary>
+	/// <summary>listed items equipped (unknown warned), model attached, a click equips, slots swap.</summary>
 	[Fact]
 	public void InventoryEquipsAttachesAndSwaps()
 	{
@@ -157,7 +157,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.Null(bag.GetItem(2));
 	}
 
-	/// <summary>Job 19: qualities span 0-11 and levels min..max; an existing equipment is used; clicks pick every database item.</summary>
+	/// <summary>qualities span 0-11 and levels min..max; an existing equipment is used; clicks pick every database item.</summary>
 	[Fact]
 	public void RandomItemsCoverTheirRanges()
 	{
@@ -190,7 +190,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.DoesNotContain(Host.Lines, l => l.StartsWith("exception"));
 	}
 
-	/// <summary>Job 19: the same prefab keeps its copy, which sits at the point; another replaces it; null removes it.</summary>
+	/// <summary>the same prefab keeps its copy, which sits at the point; another replaces it; null removes it.</summary>
 	[Fact]
 	public void AttachmentPointKeepsOrReplacesItsModel()
 	{
@@ -217,7 +217,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.Equal(0, point.transform.childCount);
 	}
 
-	/// <summary>Job 19: no item list, no equipment, an empty database or a slot without a target changes nothing.</summary>
+	/// <summary>no item list, no equipment, an empty database or a slot without a target changes nothing.</summary>
 	[Fact]
 	public void MissingTargetsChangeNothing()
 	{

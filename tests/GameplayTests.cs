@@ -54,7 +54,7 @@ public class GameplayTests
 		Assert.Equal(c, Scene.Find("Wave").renderer.material.color);
 	}
 
-	/// <summary>start fades out, diver and shark appear, fades in, music, tutorial blink, spawners.</summary>
+	/// <summary>Start fades out, diver and shark appear, fades in, music, tutorial blink, spawners.</summary>
 	[Fact]
 	public void StartRunFromTheMenu()
 	{
@@ -81,7 +81,7 @@ public class GameplayTests
 		Assert.False(Shown("Sprite Tutorial"));
 	}
 
-	/// <summary>distance grows 1.5 m/s at rest; taps lift the diver, no taps let it sink to the floor.</summary>
+	/// <summary>Distance grows 1.5 m/s at rest; taps lift the diver, no taps let it sink to the floor.</summary>
 	[Fact]
 	public void Swim()
 	{
@@ -101,7 +101,7 @@ public class GameplayTests
 		Assert.Equal(5, Count("sound Swim"));
 	}
 
-	/// <summary>a fish scrolls in; hitting it sounds, spawns a timed effect, knocks back and blinks; the shark destroys one.</summary>
+	/// <summary>A fish scrolls in; hitting it sounds, spawns a timed effect, knocks back and blinks; the shark destroys one.</summary>
 	[Fact]
 	public void Obstacles()
 	{
@@ -131,7 +131,7 @@ public class GameplayTests
 		Assert.Equal(1, Count("sound Hit1"));
 	}
 
-	/// <summary>the first current reaches the diver: "Roll", scroll speed +0.16, pushed forward.</summary>
+	/// <summary>The first current reaches the diver: "Roll", scroll speed +0.16, pushed forward.</summary>
 	[Fact]
 	public void SeaCurrentPushesTheDiver()
 	{
@@ -145,7 +145,7 @@ public class GameplayTests
 		Assert.True(P.transform.position.x > x + 0.05f);
 	}
 
-	/// <summary>a dolphin ride adds 25.5 m over 2 s, the shark falls back, the dolphin leaves right.</summary>
+	/// <summary>A dolphin ride adds 25.5 m over 2 s, the shark falls back, the dolphin leaves right.</summary>
 	[Fact]
 	public void DolphinRide()
 	{
@@ -176,7 +176,7 @@ public class GameplayTests
 		Assert.True(dolphin == null);
 	}
 
-	/// <summary>three warnings at the diver's height, a second shark crosses and catches it; the shark eats; result.</summary>
+	/// <summary>Three warnings at the diver's height, a second shark crosses and catches it; the shark eats; result.</summary>
 	[Fact]
 	public void SharkFriendAttack()
 	{
@@ -209,7 +209,7 @@ public class GameplayTests
 		Assert.Equal(1, Count("sound Jingle"));
 	}
 
-	/// <summary>caught past 100 m: "Belch", after 4 s "Jingle" and the result; best saved, seen by a new run; review asked.</summary>
+	/// <summary>Caught past 100 m: "Belch", after 4 s "Jingle" and the result; best saved, seen by a new run; review asked.</summary>
 	[Fact]
 	public void CaughtShowsResultAndSavesBest()
 	{
@@ -258,7 +258,7 @@ public class GameplayTests
 		Assert.Equal(new[] { Message.Game_msg.RANK_0, Message.Game_msg.RANK_1, Message.Game_msg.RANK_3, Message.Game_msg.RANK_29 }.Select(App.UI.GetGameMessage), titles);
 	}
 
-	/// <summary>pause opens the menu and freezes distance, spawning and movers; resume goes on from there.</summary>
+	/// <summary>Pause opens the menu and freezes distance, spawning and movers; resume goes on from there.</summary>
 	[Fact]
 	public void PauseFreezesPlay()
 	{
@@ -320,7 +320,7 @@ public class GameplayTests
 		Assert.True(Shown("Result(Clone)"));
 	}
 
-	/// <summary>each 50 m blends day, evening, night, day again; a new run starts at day.</summary>
+	/// <summary>Each 50 m blends day, evening, night, day again; a new run starts at day.</summary>
 	[Fact]
 	public void TimeOfDay()
 	{
@@ -344,7 +344,7 @@ public class GameplayTests
 		Tint(day);
 	}
 
-	/// <summary>coral and fish scroll off and go, 64 wall pieces, bubbles, fog and light only while rendering, FPS box.</summary>
+	/// <summary>Coral and fish scroll off and go, 64 wall pieces, bubbles, fog and light only while rendering, FPS box.</summary>
 	[Fact]
 	public void Scenery()
 	{

@@ -83,7 +83,7 @@ public class ResultMenuTests
 		return prefix;
 	}
 
-	/// <summary>retry clears the run and starts afresh at 0 m; title clears it and shows the menu.</summary>
+	/// <summary>Retry clears the run and starts afresh at 0 m; title clears it and shows the menu.</summary>
 	[Fact]
 	public void RetryAndTitle()
 	{
@@ -110,7 +110,7 @@ public class ResultMenuTests
 		Assert.Null(TestGame.Find<UIResultClear>());
 	}
 
-	/// <summary>first leave asks for a name; a bad one alerts, a good one is saved and sent, later results send at once.</summary>
+	/// <summary>First leave asks for a name; a bad one alerts, a good one is saved and sent, later results send at once.</summary>
 	[Fact]
 	public void RankingNameEntry()
 	{
@@ -138,7 +138,7 @@ public class ResultMenuTests
 		Assert.False(Shown("Panel RegisterRanking"));
 	}
 
-	/// <summary>a best of 123.47 m is sent as 1234 and shown back as "123.4 m".</summary>
+	/// <summary>A best of 123.47 m is sent as 1234 and shown back as "123.4 m".</summary>
 	[Fact]
 	public void RankingScore()
 	{
@@ -150,7 +150,7 @@ public class ResultMenuTests
 		Assert.Contains("ranking highscore 123.4 m", Host.Lines);
 	}
 
-	/// <summary>offline shows the network error; online opens the policy, whose close restores the header web view.</summary>
+	/// <summary>Offline shows the network error; online opens the policy, whose close restores the header web view.</summary>
 	[Fact]
 	public void PrivacyPolicy()
 	{
@@ -173,7 +173,7 @@ public class ResultMenuTests
 		Assert.True(Shown("Panel RegisterRanking"));
 	}
 
-	/// <summary>the menu shares the common texts, the result its distance and rank, on all four services.</summary>
+	/// <summary>The menu shares the common texts, the result its distance and rank, on all four services.</summary>
 	[Fact]
 	public void Share()
 	{
@@ -199,7 +199,7 @@ public class ResultMenuTests
 		Assert.InRange(signIn, 0, Host.Lines.IndexOf("native postGooglePlus " + text + Url));
 	}
 
-	/// <summary>one button per ad with its title, a click opens and tracks it; with the server down the panel hides.</summary>
+	/// <summary>One button per ad with its title, a click opens and tracks it; with the server down the panel hides.</summary>
 	[Fact]
 	public void RecommendedApps()
 	{

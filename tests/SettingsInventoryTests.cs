@@ -38,7 +38,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.Equal(Enumerable.Range(3, 5), items.Select(m => m.itemLevel).Distinct().OrderBy(l => l));
 	}
 
-	/// <summary>a development build logs, and the result's -/+ buttons cycle the rank text both ways.</summary>
+	/// <summary>A development build logs, and the result's -/+ buttons cycle the rank text both ways.</summary>
 	[Fact]
 	public void DebugBuildLogsAndCyclesRank()
 	{
@@ -57,7 +57,7 @@ public class SettingsInventoryTests : IDisposable
 		}
 	}
 
-	/// <summary>a release build draws no buttons; release or a non-debug engine build logs nothing.</summary>
+	/// <summary>A release build draws no buttons; release or a non-debug engine build logs nothing.</summary>
 	[Fact]
 	public void ReleaseOrNonDebugBuildStaysSilent()
 	{
@@ -75,7 +75,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.Empty(Host.Lines);
 	}
 
-	/// <summary>release settings; a saved name is kept under the versioned key and read back by a fresh load.</summary>
+	/// <summary>Release settings; a saved name is kept under the versioned key and read back by a fresh load.</summary>
 	[Fact]
 	public void ReleaseSettingsAndVersionedSave()
 	{
@@ -97,7 +97,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.Equal(1, PlayerPrefs.GetInt("9999_RegisterFlag"));
 	}
 
-	/// <summary>a development build keeps the development API.</summary>
+	/// <summary>A development build keeps the development API.</summary>
 	[Fact]
 	public void DevelopmentKeepsDevelopmentApi()
 	{
@@ -108,7 +108,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.StartsWith("https://", Property.ApiUrl);
 	}
 
-	/// <summary>listed items equipped (unknown warned), model attached, a click equips, slots swap.</summary>
+	/// <summary>Listed items equipped (unknown warned), model attached, a click equips, slots swap.</summary>
 	[Fact]
 	public void InventoryEquipsAttachesAndSwaps()
 	{
@@ -157,7 +157,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.Null(bag.GetItem(2));
 	}
 
-	/// <summary>qualities span 0-11 and levels min..max; an existing equipment is used; clicks pick every database item.</summary>
+	/// <summary>Qualities span 0-11 and levels min..max; an existing equipment is used; clicks pick every database item.</summary>
 	[Fact]
 	public void RandomItemsCoverTheirRanges()
 	{
@@ -190,7 +190,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.DoesNotContain(Host.Lines, l => l.StartsWith("exception"));
 	}
 
-	/// <summary>the same prefab keeps its copy, which sits at the point; another replaces it; null removes it.</summary>
+	/// <summary>The same prefab keeps its copy, which sits at the point; another replaces it; null removes it.</summary>
 	[Fact]
 	public void AttachmentPointKeepsOrReplacesItsModel()
 	{
@@ -217,7 +217,7 @@ public class SettingsInventoryTests : IDisposable
 		Assert.Equal(0, point.transform.childCount);
 	}
 
-	/// <summary>no item list, no equipment, an empty database or a slot without a target changes nothing.</summary>
+	/// <summary>No item list, no equipment, an empty database or a slot without a target changes nothing.</summary>
 	[Fact]
 	public void MissingTargetsChangeNothing()
 	{
